@@ -42,7 +42,7 @@ namespace Zentetec
         /// </summary>
         private void Exit()
         {
-           while (NavigationService.BackStack.GetEnumerator().Current != null)
+           while (NavigationService.BackStack.Any())
            {
                NavigationService.RemoveBackEntry();
                NavigationService.BackStack.GetEnumerator().MoveNext();

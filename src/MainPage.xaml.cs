@@ -101,9 +101,8 @@ namespace Zentetec
 
         private void Exit()
         {     
-           // Each call to GetEnumerator returns a new enumerator, and Current is read before
-           // MoveNext. The loop condition therefore never sees an actual back-stack entry.
-           while (NavigationService.BackStack.GetEnumerator().Current != null)
+           // Empties the back stack, so the uncancelled back press below ends the app.
+           while (NavigationService.BackStack.Any())
             {
                 NavigationService.RemoveBackEntry();
                 NavigationService.BackStack.GetEnumerator().MoveNext();

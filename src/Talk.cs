@@ -273,7 +273,7 @@ namespace Zentetec
                 languageString = IsolatedStorageSettings.ApplicationSettings["languageValue"].ToString();
             }
             LanguageMainpageHelper languageMainpageHelper = new LanguageMainpageHelper();
-            lp.ItemsSource = languageList.ToList();
+            lp.ItemsSource = languageMainpageHelper.Populate();
             // Index 10 is the "English" entry in LanguageMainpageHelper's list order.
             lp.SelectedIndex = 10;
             var value = lp.SelectedItem.ToString();
@@ -511,7 +511,7 @@ namespace Zentetec
             ctr++;
             if (ctr > 3)
             {
-                Language selectedLang = (sender as ListPicker).SelectedItem as Language;
+                MainPage.Language selectedLang = (sender as ListPicker).SelectedItem as MainPage.Language;
                 string langValue = selectedLang.LanguageValue;
                 IsolatedStorageSettings.ApplicationSettings["languageValue"] = langValue.ToString();
                 IsolatedStorageSettings.ApplicationSettings.Save();

@@ -7,6 +7,15 @@ namespace Zentetec.Tests
     public class ZenteTecModuleTests
     {
         [Fact]
+        public void GetChatReadsEachFieldAndCutsAValueAtItsColon()
+        {
+            Chat chat = ZenteTecModule.GetChat("{\"id\":\"5\",\"msg\":\"ok\",\"response\":\"hi\",\"result\":\"100\"}");
+            Assert.Equal(new[] { "5", "ok", "hi", "100" }, new[] { chat.Id, chat.msg, chat.response, chat.result });
+
+            Assert.Equal("it is 10", ZenteTecModule.GetChat("{\"response\":\"it is 10:30\"}").response);
+        }
+
+        [Fact]
         public void GetJsonSendsTheCookieAndParsesTheReply()
         {
             string cookie = null;
@@ -20,6 +29,47 @@ namespace Zentetec.Tests
 
             Assert.Equal("JSESSIONID=abc123", cookie);
             Assert.Equal(new[] { "7", "ok", "hi there", "100" }, new[] { chat.Id, chat.msg, chat.response, chat.result });
+        }
+
+        [Fact]
+        public void PostDatePostsTheFormAndDecodesTheReplyAsGB2312()
+        {
+            string form = null, type = null;
+            Phone.Service.Respond = x =>
+            {
+                (form, type) = (Encoding.ASCII.GetString(x.Body), x.Headers["Content-Type"]);
+                x.Reply = Encoding.GetEncoding("GB2312").GetBytes("你好，世界");
+            };
+
+            Assert.Equal("你好，世界", ZenteTecModule.PostDate("http://www.zentetec.com/post", Encoding.ASCII.GetBytes("a=1&b=2")));
+            Assert.Equal(new[] { "a=1&b=2", "application/x-www-form-urlencoded" }, new[] { form, type });
+        }
+
+        [Fact]
+        public void GethtmlCodeReturnsThePageAndGetCookieItsSetCookieHeader()
+        {
+            Phone.Service.Respond = x =>
+            {
+                x.ReplyHeaders["Set-Cookie"] = "JSESSIONID=xyz; Path=/";
+                x.Reply = Encoding.UTF8.GetBytes("<html>hi</html>");
+            };
+
+            Assert.Equal("<html>hi</html>", ZenteTecModule.GethtmlCode("http://www.zentetec.com/talk.htm"));
+            Assert.Equal("JSESSIONID=xyz; Path=/", ZenteTecModule.GetCookie("http://www.zentetec.com/talk.htm"));
+        }
+
+        [Fact]
+        public void GethtmlCodeAndGetCookieGiveNullWhenTheRequestFails()
+        {
+            Assert.Null(ZenteTecModule.GethtmlCode("http://127.0.0.1:1/"));
+            Assert.Null(ZenteTecModule.GetCookie("http://127.0.0.1:1/"));
+        }
+
+        [Fact]
+        public void GetVaildNameStripsWhatAFileNameCannotHold()
+        {
+            Assert.Equal("abc.txt", ZenteTecModule.GetVaildName("a?/b\\|*;c<>\".txt"));
+            Assert.Null(ZenteTecModule.GetVaildName(""));
         }
     }
 }
