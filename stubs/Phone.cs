@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
@@ -12,7 +11,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using System.Windows.Threading;
 using Microsoft.Phone.Shell;
 using Newtonsoft.Json;
 using PhoneStandIn;
@@ -44,7 +42,7 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class PhoneApplicationFrame : Frame
+    public class PhoneApplicationFrame : ContentControl
     {
         readonly List<JournalEntry> backStack = new List<JournalEntry>();
         readonly NavigationService service;
@@ -77,7 +75,7 @@ namespace Microsoft.Phone.Controls
             Dispatcher.BeginInvoke(() =>
             {
                 JournalEntry entry = RemoveBackEntry();
-                Show(entry.Page, entry.Source, NavigationMode.Back);
+                Show(entry.Page, entry.Source);
             });
         }
 
@@ -95,7 +93,7 @@ namespace Microsoft.Phone.Controls
             Type type = XamlLoader.ClassOf(app, path);
             if (type == null)
             {
-                var failed = new NavigationFailedEventArgs(uri, new InvalidOperationException("No page for " + uri.OriginalString));
+                var failed = new NavigationFailedEventArgs(new InvalidOperationException("No page for " + uri.OriginalString));
                 NavigationFailed?.Invoke(this, failed);
                 if (!failed.Handled)
                     throw failed.Exception;
@@ -113,12 +111,12 @@ namespace Microsoft.Phone.Controls
             }
             if (Content is Page old)
                 backStack.Insert(0, new JournalEntry(source, old));
-            Show(page, uri, NavigationMode.New);
+            Show(page, uri);
         }
 
-        void Show(Page page, Uri uri, NavigationMode mode)
+        void Show(Page page, Uri uri)
         {
-            var e = new NavigationEventArgs(page, uri, mode);
+            var e = new NavigationEventArgs(uri);
             (Content as Page)?.OnNavigatedFrom(e);
             page.NavigationService = service;
             Content = page;

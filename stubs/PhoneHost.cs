@@ -52,7 +52,7 @@ namespace PhoneStandIn
             Print();
         }
 
-        public Application App { get; private set; }
+        Application App { get; set; }
         public bool Ended => App == null || App.Ended;
         public PhoneApplicationPage Page => PhoneApplicationFrame.Current.Content as PhoneApplicationPage;
 
@@ -157,7 +157,7 @@ namespace PhoneStandIn
 
         /// <summary>The current page: its class, each named element with its text and whether it is
         /// collapsed, and each list's items.</summary>
-        public string Describe()
+        string Describe()
         {
             var text = new StringBuilder("== " + Page?.GetType().FullName + "\n");
             foreach (var pair in Page?.Names ?? Enumerable.Empty<System.Collections.Generic.KeyValuePair<string, object>>())

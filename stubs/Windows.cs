@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Controls;
@@ -202,6 +201,8 @@ namespace System.Windows.Controls
             get => text;
             set
             {
+                if (text == value)
+                    return;
                 text = value;
                 TextChanged?.Invoke(this, new TextChangedEventArgs());
             }
@@ -217,17 +218,7 @@ namespace System.Windows.Controls
     public class StackPanel : Panel { }
     public class ProgressBar : Control { }
 
-    public class SelectionChangedEventArgs : RoutedEventArgs
-    {
-        public SelectionChangedEventArgs(IList removedItems, IList addedItems)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList RemovedItems { get; }
-        public IList AddedItems { get; }
-    }
+    public class SelectionChangedEventArgs : RoutedEventArgs { }
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
@@ -282,11 +273,7 @@ namespace System.Windows.Controls
 
         public event SelectionChangedEventHandler SelectionChanged;
 
-        public object SelectedItem
-        {
-            get => selectedIndex < 0 ? null : Items[selectedIndex];
-            set => SelectedIndex = Items.ToList().IndexOf(value);
-        }
+        public object SelectedItem => selectedIndex < 0 ? null : Items[selectedIndex];
 
         public int SelectedIndex
         {
@@ -297,11 +284,8 @@ namespace System.Windows.Controls
                     throw new ArgumentOutOfRangeException(nameof(value));
                 if (value == selectedIndex)
                     return;
-                object removed = SelectedItem;
                 selectedIndex = value;
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(
-                    removed == null ? new object[0] : new[] { removed },
-                    value < 0 ? new object[0] : new[] { SelectedItem }));
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
             }
         }
 
@@ -321,37 +305,21 @@ namespace System.Windows.Controls
         protected internal virtual void OnNavigatedTo(Navigation.NavigationEventArgs e) { }
         protected internal virtual void OnNavigatedFrom(Navigation.NavigationEventArgs e) { }
     }
-
-    public class Frame : ContentControl { }
 }
 
 namespace System.Windows.Navigation
 {
-    public enum NavigationMode { New, Back }
-
     public class NavigationEventArgs : EventArgs
     {
-        public NavigationEventArgs(object content, Uri uri, NavigationMode mode)
-        {
-            Content = content;
-            Uri = uri;
-            NavigationMode = mode;
-        }
+        public NavigationEventArgs(Uri uri) { Uri = uri; }
 
-        public object Content { get; }
         public Uri Uri { get; }
-        public NavigationMode NavigationMode { get; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        public NavigationFailedEventArgs(Uri uri, Exception exception)
-        {
-            Uri = uri;
-            Exception = exception;
-        }
+        public NavigationFailedEventArgs(Exception exception) { Exception = exception; }
 
-        public Uri Uri { get; }
         public Exception Exception { get; }
         public bool Handled { get; set; }
     }

@@ -6,6 +6,9 @@ namespace Zentetec.Tests
 {
     public class ZenteTecModuleTests
     {
+        /// <summary>Sets http_proxy before this class's first request.</summary>
+        static ZenteTecModuleTests() => Phone.Service.Respond = PhoneStandIn.ChatService.Answer;
+
         [Fact]
         public void GetChatReadsEachFieldAndCutsAValueAtItsColon()
         {
