@@ -91,7 +91,7 @@ namespace Microsoft.Phone.Controls
             string path = uri.OriginalString.Split('?')[0].TrimStart('/');
             Assembly app = Application.Current.GetType().Assembly;
             Type type = XamlLoader.ClassOf(app, path);
-            if (type == null)
+            if (type == null || !type.IsSubclassOf(typeof(Page)))
             {
                 var failed = new NavigationFailedEventArgs(new InvalidOperationException("No page for " + uri.OriginalString));
                 NavigationFailed?.Invoke(this, failed);
