@@ -15,13 +15,11 @@ namespace PhoneStandIn
     /// <summary>One request and the reply that a responder fills in.</summary>
     public sealed class Exchange
     {
-        public string Method { get; internal set; }
         /// <summary>The request target: a full URL when the server is reached as a proxy.</summary>
         public string Target { get; internal set; }
         public NameValueCollection Headers { get; } = new NameValueCollection();
         public byte[] Body { get; internal set; }
 
-        public int Status { get; set; } = 200;
         public NameValueCollection ReplyHeaders { get; } = new NameValueCollection { { "Content-Type", "application/json; charset=utf-8" } };
         public byte[] Reply { get; set; } = new byte[0];
     }
@@ -81,23 +79,14 @@ namespace PhoneStandIn
                 string[] request = ReadLine(stream).Split(' ');
                 if (request.Length < 3)
                     return;
-                exchange.Method = request[0];
                 exchange.Target = request[1];
                 for (string line; (line = ReadLine(stream)) != "";)
                     exchange.Headers.Add(line.Substring(0, line.IndexOf(':')), line.Substring(line.IndexOf(':') + 1).Trim());
                 exchange.Body = new byte[int.Parse(exchange.Headers["Content-Length"] ?? "0")];
                 for (int read = 0; read < exchange.Body.Length;)
                     read += stream.Read(exchange.Body, read, exchange.Body.Length - read);
-                try
-                {
-                    Respond(exchange);
-                }
-                catch (Exception e)
-                {
-                    exchange.Status = 500;
-                    exchange.Reply = Encoding.UTF8.GetBytes(e.Message);
-                }
-                var head = new StringBuilder($"HTTP/1.1 {exchange.Status} {(HttpStatusCode)exchange.Status}\r\n");
+                Respond(exchange);
+                var head = new StringBuilder("HTTP/1.1 200 OK\r\n");
                 foreach (string key in exchange.ReplyHeaders)
                     head.Append(key + ": " + exchange.ReplyHeaders[key] + "\r\n");
                 head.Append($"Content-Length: {exchange.Reply.Length}\r\nConnection: close\r\n\r\n");
@@ -126,17 +115,12 @@ namespace PhoneStandIn
         /// 500 when answering fails.</summary>
         public static void Answer(Exchange exchange)
         {
-            var uri = new Uri(new Uri("http://localhost/"), exchange.Target);
-            if (uri.AbsolutePath != "/request.p")
-            {
-                exchange.Status = 404;
-                return;
-            }
             var query = new NameValueCollection();
             int id = Interlocked.Increment(ref requests), result;
             string response = "", msg;
             try
             {
+                var uri = new Uri(new Uri("http://localhost/"), exchange.Target);
                 foreach (string pair in uri.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     int equals = pair.IndexOf('=');
