@@ -89,7 +89,7 @@ namespace PhoneStandIn
                 var head = new StringBuilder("HTTP/1.1 200 OK\r\n");
                 foreach (string key in exchange.ReplyHeaders)
                     head.Append(key + ": " + exchange.ReplyHeaders[key] + "\r\n");
-                head.Append($"Content-Length: {exchange.Reply.Length}\r\nConnection: close\r\n\r\n");
+                head.Append($"Content-Length: {exchange.Reply.Length}\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
                 byte[] bytes = Encoding.ASCII.GetBytes(head.ToString());
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Write(exchange.Reply, 0, exchange.Reply.Length);

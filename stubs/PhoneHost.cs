@@ -81,7 +81,10 @@ namespace PhoneStandIn
                 return;
             string command = words[0], name = words.Length > 1 ? words[1] : "";
             if (command == "show")
+            {
+                Print();
                 return;
+            }
             Action action = null;
             if (command == "back")
                 action = () => Page.PressBack();
