@@ -173,7 +173,7 @@ namespace Zentetec
                         SettingsTextBlock.Text = "Српски";
                         break;
                     case "ru":
-                        SettingsTextBlock.Text = "Русский<";
+                        SettingsTextBlock.Text = "Русский";
                         break;
                     case "sk":
                         SettingsTextBlock.Text = "Slovenčina";
@@ -243,7 +243,7 @@ namespace Zentetec
             languageList.Add(new MainPage.Language { LanguageName = "العربية", LanguageValue = "ar" });
             languageList.Add(new MainPage.Language { LanguageName = "Deutsch", LanguageValue = "de" });
             languageList.Add(new MainPage.Language { LanguageName = "Bahasa Melayu", LanguageValue = "ms" });
-            languageList.Add(new MainPage.Language { LanguageName = "Русский<", LanguageValue = "ru" });
+            languageList.Add(new MainPage.Language { LanguageName = "Русский", LanguageValue = "ru" });
             languageList.Add(new MainPage.Language { LanguageName = "Português", LanguageValue = "pt" });
             languageList.Add(new MainPage.Language { LanguageName = "Español", LanguageValue = "es" });
             languageList.Add(new MainPage.Language { LanguageName = "Svenska", LanguageValue = "sv" });
@@ -457,7 +457,7 @@ namespace Zentetec
                         SettingsTextBlock.Text = "Српски";
                         break;
                     case "ru":
-                        SettingsTextBlock.Text = "Русский<";
+                        SettingsTextBlock.Text = "Русский";
                         break;
                     case "sk":
                         SettingsTextBlock.Text = "Slovenčina";
@@ -611,7 +611,7 @@ namespace Zentetec
                     SettingsTextBlock.Text = "Српски";
                     break;
                 case "ru":
-                    SettingsTextBlock.Text = "Русский<";
+                    SettingsTextBlock.Text = "Русский";
                     break;
                 case "sk":
                     SettingsTextBlock.Text = "Slovenčina";

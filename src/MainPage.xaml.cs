@@ -46,6 +46,9 @@ namespace Zentetec
         public MainPage()
         {
             InitializeComponent();
+            // Called before the greeting is built, so on the very first run HiLanguage finds the
+            // "en" that it stores.
+            populateLanguage();
 
             // Reading "SaveConvo" by indexer throws if the key is absent, so it has to exist
             // before this page is built.
@@ -78,9 +81,6 @@ namespace Zentetec
                 // page.
                 byte[] byteArray = (byte[])DeviceExtendedProperties.GetValue("DeviceUniqueId");
                 string MyDeviceID = Convert.ToBase64String(byteArray);
-                // Called after the greeting is built, so on the very first run HiLanguage finds no
-                // "languageValue" and returns the plain "en" default rather than a greeting.
-                populateLanguage();
                 setChatToBottom();
                 BackKeyPress += new EventHandler<CancelEventArgs>(MainPage_BackKeyPress);
         }
@@ -339,7 +339,7 @@ namespace Zentetec
             // The reply arrives later in DownloadedJson, on the UI thread. Exceptions from the
             // request itself come back in e.Error, not to the try block in Send_Click.
             smsimiHttp.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadedJson);
-            smsimiHttp.DownloadStringAsync(new Uri(uri));
+            smsimiHttp.DownloadStringAsync(new Uri(uri), message);
         }
 
         /// <summary>
@@ -359,10 +359,9 @@ namespace Zentetec
                 switch (zentetec.result.ToString())
                 {
                     case "100":
-                        // The user's line is taken from the text box when the reply arrives, not
-                        // when Send was pressed. If the user typed in between, that newer text is
-                        // what gets shown.
-                        dataNeededList.Add(new DataNeeded { message = ZentetecTextBox.Text, color = "Transparent", huCharVisibility = "Visible", simCharVisibility = "Collapsed", huChar = randomizedUser });
+                        // The user's line is the message that was sent, handed on as the request's
+                        // user state, even if the text box changed while the reply was pending.
+                        dataNeededList.Add(new DataNeeded { message = e.UserState as string, color = "Transparent", huCharVisibility = "Visible", simCharVisibility = "Collapsed", huChar = randomizedUser });
                         dataNeededList.Add(new DataNeeded { message = zentetec.response, color = "Transparent", huCharVisibility = "Collapsed", simCharVisibility = "Visible", simChar = randomizedChar });
                         break;
                     case "400":           
@@ -372,7 +371,7 @@ namespace Zentetec
                             MessageBox.Show(ZentetecErrorMessage);     
                         break;
                     case "404":
-                        dataNeededList.Add(new DataNeeded { message = ZentetecTextBox.Text, color = "Transparent", huCharVisibility = "Visible", simCharVisibility = "Collapsed", huChar = randomizedUser });
+                        dataNeededList.Add(new DataNeeded { message = e.UserState as string, color = "Transparent", huCharVisibility = "Visible", simCharVisibility = "Collapsed", huChar = randomizedUser });
                         dataNeededList.Add(new DataNeeded { message = "i have no response", color = "Transparent", textAlign = "Left", huCharVisibility = "Collapsed", simCharVisibility = "Visible", simChar = "Images/SimChar/icon_sim04@2x.png" });
                         break;
                     case "500":               
@@ -380,13 +379,15 @@ namespace Zentetec
                         break;
                 }
                 lbo.ItemsSource = dataNeededList.ToList();
-                // The progress bar is only hidden when the download succeeds. After a failure or
-                // cancel it stays visible.
                 progressBar.Visibility = Visibility.Collapsed;          
                 ZentetecTextBox.Text = "";
             }
-            // Runs for both success and failure, so the typed text is lost either way.
-            ZentetecTextBox.Text = "";
+            else
+            {
+                // A failed or cancelled request shows the error box and keeps the typed text.
+                MessageBox.Show(ZentetecErrorMessage);
+                progressBar.Visibility = Visibility.Collapsed;
+            }
             setChatToBottom();
         }     
         private void Send_Click(object sender, RoutedEventArgs e)
@@ -417,6 +418,7 @@ namespace Zentetec
                 if (ZentetecTextBox.Text == "")
                 {
                     System.Windows.MessageBox.Show("Say something!");       
+                    progressBar.Visibility = Visibility.Collapsed;
                 }
                 else
                 {

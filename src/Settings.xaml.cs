@@ -91,7 +91,7 @@ namespace Zentetec
             languageList.Add(new MainPage.Language() { LanguageName = "العربية", LanguageValue = "ar" });
             languageList.Add(new MainPage.Language() { LanguageName = "Deutsch", LanguageValue = "de" });
             languageList.Add(new MainPage.Language() { LanguageName = "Bahasa Melayu", LanguageValue = "ms" });
-            languageList.Add(new MainPage.Language() { LanguageName = "Русский<", LanguageValue = "ru" });
+            languageList.Add(new MainPage.Language() { LanguageName = "Русский", LanguageValue = "ru" });
             languageList.Add(new MainPage.Language() { LanguageName = "Português", LanguageValue = "pt" });
             languageList.Add(new MainPage.Language() { LanguageName = "Español", LanguageValue = "es" });
             languageList.Add(new MainPage.Language() { LanguageName = "Svenska", LanguageValue = "sv" });
@@ -370,7 +370,7 @@ namespace Zentetec
                     }
                 case "ru":
                     {
-                        nameOfLanguage = "Русский<";
+                        nameOfLanguage = "Русский";
                         break;
                     }
                 case "sk":

@@ -297,7 +297,7 @@ namespace Zentetec
             string URL = string.Format("http://api.aicr.zentetec.com/request.p?key={0}&lc={1}&ft={2}&text={3}", "YOUR_API_KEY", languageString, "0.0", Uri.EscapeDataString(message));
             WebClient client = new WebClient();
             client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadedJson);
-            client.DownloadStringAsync(new Uri(URL));
+            client.DownloadStringAsync(new Uri(URL), message);
         }
 
         /// <summary>
@@ -308,11 +308,8 @@ namespace Zentetec
         /// </summary>
         public void DownloadedJson(object sender, DownloadStringCompletedEventArgs e)
         {
-            // This is read before any bubble is added, so it refers to the item that was last
-            // before this reply.
-            var lastItem = lbo.Items[lbo.Items.Count - 1];
-            // A cancelled or failed download changes nothing: no bubbles are added, and the text
-            // box and progress bar stay as they are.
+            // A cancelled or failed download adds no bubbles and keeps the text box; it shows the
+            // error box and hides the progress bar.
             if (!e.Cancelled && e.Error == null)
             {
                 string result = e.Result as string;
@@ -327,9 +324,9 @@ namespace Zentetec
                     case "100":
 
                         BubbleLength = zentetec.response.Length;
-                        // The user bubble is sized from the text box as it is now, which is also
-                        // the text used for the user bubble below.
-                        HumanTextBubbleLength = ZentetecTextBox.Text.Length;
+                        // The user bubble is sized from the message that was sent, handed on as
+                        // the request's user state, which is also the text used for it below.
+                        HumanTextBubbleLength = (e.UserState as string).Length;
                         BubbleLength = BubbleLength * 11;                    
                         HumanTextBubbleLength = HumanTextBubbleLength * 11;
                         if (BubbleLength > 270)
@@ -344,7 +341,7 @@ namespace Zentetec
                         // reads top to bottom.
                         dataNeededList.Add(new DataNeeded
                         {
-                            message = ZentetecTextBox.Text,
+                            message = e.UserState as string,
                             color = "Transparent",
                             textAlign = "Right",
                             huCharVisibility = "Visible",
@@ -377,7 +374,7 @@ namespace Zentetec
                     case "404":
                         string NoResponseText = "i have no response.";
                         BubbleLength = NoResponseText.Length;
-                        testNum = ZentetecTextBox.Text.Length;
+                        testNum = (e.UserState as string).Length;
                         BubbleLength = BubbleLength * 11;
                         testNum = testNum * 11;
                         if (BubbleLength > 270)
@@ -390,7 +387,7 @@ namespace Zentetec
                         }
                         dataNeededList.Add(new DataNeeded
                         {
-                            message = ZentetecTextBox.Text,
+                            message = e.UserState as string,
                             color = "Transparent",
                             textAlign = "Right",
                             huCharVisibility = "Visible",
@@ -417,9 +414,16 @@ namespace Zentetec
 	            }
          
                 lbo.ItemsSource = dataNeededList.ToList();
+                // This is read after the new bubbles are added, so it scrolls to the reply.
+                var lastItem = lbo.Items[lbo.Items.Count - 1];
                 lbo.ScrollIntoView(lastItem);
                 progressBar.Visibility = Visibility.Collapsed;
                 ZentetecTextBox.Text = "";
+            }
+            else
+            {
+                MessageBox.Show(ZentetecErrorMessage);
+                progressBar.Visibility = Visibility.Collapsed;
             }
              
         }
@@ -444,6 +448,7 @@ namespace Zentetec
                     if (ZentetecTextBox.Text == "")
                     {
                         MessageBox.Show("Say something!");
+                        progressBar.Visibility = Visibility.Collapsed;
                     }
                     else
                     {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -52,6 +53,10 @@ namespace Zentetec.Tests
                 Assert.Contains("[MessageBox] : " + ErrorMessage, phone.Run("type ZentetecTextBox hi\nclick button2"));
                 Assert.Single(NavigationTests.Lines(phone.Page));
             }
+
+            Phone.Service.Respond = x => throw new IOException("the service went away");
+            Assert.Contains("[MessageBox] : " + ErrorMessage, phone.Run("type ZentetecTextBox hi\nclick button2"));
+            Assert.Equal(new object[] { "hi", Visibility.Collapsed }, new object[] { ((MainPage)phone.Page).ZentetecTextBox.Text, ((MainPage)phone.Page).progressBar.Visibility });
         }
 
         [Fact]
@@ -82,6 +87,10 @@ namespace Zentetec.Tests
             Assert.Equal(new[] { "55", "270", "33" }, bubbles.Where((b, i) => i % 2 == 0).Select(b => b.huTextWidth));
             Assert.Equal(new[] { "55", "270", "209" }, bubbles.Where((b, i) => i % 2 == 1).Select(b => b.simTextWidth));
             Assert.Equal("Images/SimChar/icon_sim04@2x.png", bubbles.Last().simChar);
+
+            Phone.Service.Respond = x => throw new IOException("the service went away");
+            Assert.Contains("[MessageBox] : " + ErrorMessage, phone.Run("type ZentetecTextBox hi\nclick button2"));
+            Assert.Equal(Visibility.Collapsed, ((Talk)phone.Page).progressBar.Visibility);
         }
     }
 }

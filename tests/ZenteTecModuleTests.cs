@@ -1,3 +1,5 @@
+using System.IO;
+using System.IO.Compression;
 using System.Text;
 using Xunit;
 using ZenteTec;
@@ -10,22 +12,27 @@ namespace Zentetec.Tests
         static ZenteTecModuleTests() => Phone.Service.Respond = PhoneStandIn.ChatService.Answer;
 
         [Fact]
-        public void GetChatReadsEachFieldAndCutsAValueAtItsColon()
+        public void GetChatReadsEachFieldWithTheCommasAndColonsOfItsValue()
         {
             Chat chat = ZenteTecModule.GetChat("{\"id\":\"5\",\"msg\":\"ok\",\"response\":\"hi\",\"result\":\"100\"}");
             Assert.Equal(new[] { "5", "ok", "hi", "100" }, new[] { chat.Id, chat.msg, chat.response, chat.result });
 
-            Assert.Equal("it is 10", ZenteTecModule.GetChat("{\"response\":\"it is 10:30\"}").response);
+            Assert.Equal("well, it is 10:30", ZenteTecModule.GetChat("{\"response\":\"well, it is 10:30\",\"result\":100}").response);
         }
 
         [Fact]
-        public void GetJsonSendsTheCookieAndParsesTheReply()
+        public void GetJsonSendsTheCookieAndParsesTheGzippedReply()
         {
             string cookie = null;
             Phone.Service.Respond = x =>
             {
                 cookie = x.Headers["Cookie"];
-                x.Reply = Encoding.UTF8.GetBytes("{\"id\":\"7\",\"msg\":\"ok\",\"response\":\"hi there\",\"result\":\"100\"}");
+                byte[] json = Encoding.UTF8.GetBytes("{\"id\":\"7\",\"msg\":\"ok\",\"response\":\"hi there\",\"result\":\"100\"}");
+                var body = new MemoryStream();
+                using (var gzip = new GZipStream(body, CompressionMode.Compress))
+                    gzip.Write(json, 0, json.Length);
+                x.ReplyHeaders["Content-Encoding"] = "gzip";
+                x.Reply = body.ToArray();
             };
 
             Chat chat = ZenteTecModule.GetJson("http://www.zentetec.com/talk.json?text=hi", "abc123");
@@ -71,7 +78,7 @@ namespace Zentetec.Tests
         [Fact]
         public void GetVaildNameStripsWhatAFileNameCannotHold()
         {
-            Assert.Equal("abc.txt", ZenteTecModule.GetVaildName("a?/b\\|*;c<>\".txt"));
+            Assert.Equal("ab;c.txt", ZenteTecModule.GetVaildName("a?/b\\|*;:c<>\".txt"));
             Assert.Null(ZenteTecModule.GetVaildName(""));
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
@@ -209,6 +210,7 @@ namespace ZenteTec
             fuckHTTP.Accept = "application/json, text/javascript, */*; q=0.01";
             fuckHTTP.Headers.Set("Accept-Charset", "utf-8;q=0.7,*;q=0.3");
             fuckHTTP.Headers.Set("Accept-Encoding", "gzip,deflate,sdch");
+            fuckHTTP.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             fuckHTTP.Headers.Set("Accept-Language", "zh-CN,zh;q=0.8");
             fuckHTTP.ContentType = "application/json; charset=utf-8";
             fuckHTTP.Referer = "http://www.zentetec.com/talk.htm";
@@ -237,37 +239,36 @@ namespace ZenteTec
         {
 
             Chat c = new Chat();
-            // Quotes and braces are stripped first so that each comma-separated piece reads as a
-            // bare key:value pair, e.g. {"id":"5","msg":"hi"} becomes id:5 and msg:hi.
-            json = json.Replace("\"", "");
+            // Braces are stripped first, and quotes once the text is cut into pieces, so that each
+            // piece reads as a bare key:value pair, e.g. {"id":"5","msg":"hi"} becomes id:5 and msg:hi.
             json = json.Replace("{", "");
             json = json.Replace("}", "");
-            // Nested objects and arrays are flattened too, so a comma inside a value splits it
-            // into separate pieces, and pieces without a known key are ignored.
-            string[] query = json.Split(new char[] { ',' });
+            // Only a comma followed by a quote ends a pair, as a comma inside a string value never
+            // is. Nested objects and arrays are flattened, and pieces without a known key are ignored.
+            string[] query = Regex.Split(json, ",(?=\\s*\")");
             for (int i = 0; i <= query.Length - 1; i++)
             {
+                query[i] = query[i].Replace("\"", "");
                 // Only the text before the first colon is the key. A piece with no colon gives its
                 // whole text as the key, matches nothing and is skipped.
                 string s = query[i].Split(new char[] { ':' })[0];
                 if (s == "id")
                 {
-                    // Only the text between the first and second colon is kept, so a value
-                    // containing a colon is cut at that colon. Fields whose key never appears stay
-                    // at the Chat default.
-                    c.Id = query[i].Split(new char[] { ':' })[1];
+                    // All the text after the first colon is kept, colons included. Fields whose key
+                    // never appears stay at the Chat default.
+                    c.Id = query[i].Split(new char[] { ':' }, 2)[1];
                 }
                 else if (s == "msg")
                 {
-                    c.msg = query[i].Split(new char[] { ':' })[1];
+                    c.msg = query[i].Split(new char[] { ':' }, 2)[1];
                 }
                 else if (s == "response")
                 {
-                    c.response = query[i].Split(new char[] { ':' })[1];
+                    c.response = query[i].Split(new char[] { ':' }, 2)[1];
                 }
                 else if (s == "result")
                 {
-                    c.result = query[i].Split(new char[] { ':' })[1];
+                    c.result = query[i].Split(new char[] { ':' }, 2)[1];
                 }
 
 
@@ -295,7 +296,7 @@ namespace ZenteTec
             path = path.Replace("\\", "");
             path = path.Replace("|", "");
             path = path.Replace("*", "");
-            path = path.Replace(";", "");
+            path = path.Replace(":", "");
             path = path.Replace("<", "");
             path = path.Replace(">", "");
             path = path.Replace("\"", "");
