@@ -42,7 +42,7 @@ namespace Zentetec.Tests
         }
 
         [Fact]
-        public void PostDatePostsTheFormAndDecodesTheReplyAsGB2312()
+        public void PostDataPostsTheFormAndDecodesTheReplyAsGB2312()
         {
             string form = null, type = null;
             Phone.Service.Respond = x =>
@@ -51,7 +51,7 @@ namespace Zentetec.Tests
                 x.Reply = Encoding.GetEncoding("GB2312").GetBytes("你好，世界");
             };
 
-            Assert.Equal("你好，世界", ZenteTecModule.PostDate("http://www.zentetec.com/post", Encoding.ASCII.GetBytes("a=1&b=2")));
+            Assert.Equal("你好，世界", ZenteTecModule.PostData("http://www.zentetec.com/post", Encoding.ASCII.GetBytes("a=1&b=2")));
             Assert.Equal(new[] { "a=1&b=2", "application/x-www-form-urlencoded" }, new[] { form, type });
         }
 
@@ -76,10 +76,10 @@ namespace Zentetec.Tests
         }
 
         [Fact]
-        public void GetVaildNameStripsWhatAFileNameCannotHold()
+        public void GetValidNameStripsWhatAFileNameCannotHold()
         {
-            Assert.Equal("ab;c.txt", ZenteTecModule.GetVaildName("a?/b\\|*;:c<>\".txt"));
-            Assert.Null(ZenteTecModule.GetVaildName(""));
+            Assert.Equal("ab;c.txt", ZenteTecModule.GetValidName("a?/b\\|*;:c<>\".txt"));
+            Assert.Null(ZenteTecModule.GetValidName(""));
         }
     }
 }

@@ -19,40 +19,39 @@ namespace ZenteTec
         /// 以POST形式获取返回代码
         /// </summary>
         /// <param name="url">URL地址</param>
-        /// <param name="Post">格式化post字符</param>
+        /// <param name="postData">格式化post字符</param>
         /// <returns></returns>
-        public static string PostDate(string url, byte[] Post)
+        public static string PostData(string url, byte[] postData)
         {
 
             string strResult = "";
-            byte[] postData = Post;
 
             // 创立一个 HttpWebRequest 的实例
 
-            System.Net.HttpWebRequest myRequst = (System.Net.HttpWebRequest)WebRequest.Create(url);
+            System.Net.HttpWebRequest myRequest = (System.Net.HttpWebRequest)WebRequest.Create(url);
 
             // here you set the User Agent and a few other HTTP headers
-            myRequst.UserAgent =
+            myRequest.UserAgent =
               "Mozilla/5.0 (compatible; MSIE 9.0; Windows NT 6.1; WOW64; Trident/5.0)";
 
             // set the Http method to POST
-            myRequst.Method = "POST";
+            myRequest.Method = "POST";
 
             // set the content mime type and length
 
-            myRequst.ContentType = "application/x-www-form-urlencoded";
-            myRequst.Headers.Set("Pragma", "no-cache");
-            myRequst.Headers.Set("Cache-Control", "no-cache");
+            myRequest.ContentType = "application/x-www-form-urlencoded";
+            myRequest.Headers.Set("Pragma", "no-cache");
+            myRequest.Headers.Set("Cache-Control", "no-cache");
    
             // ContentLength must equal the number of bytes written below, or the request fails
             // when the stream is closed.
-            myRequst.ContentLength = postData.Length;
+            myRequest.ContentLength = postData.Length;
 
             // write the form values into the request message
 
             // 获取了流对象并且将数据写入到了流中
 
-            Stream requestStream = myRequst.GetRequestStream();
+            Stream requestStream = myRequest.GetRequestStream();
 
             requestStream.Write(postData, 0, postData.Length);
 
@@ -63,7 +62,7 @@ namespace ZenteTec
 
             // 定义相应的请求
 
-            System.Net.HttpWebResponse myResponse = (System.Net.HttpWebResponse)myRequst.GetResponse();
+            System.Net.HttpWebResponse myResponse = (System.Net.HttpWebResponse)myRequest.GetResponse();
             
             // The reply body is decoded as GB2312 whatever charset the server declares, so text in
             // another encoding will come back garbled.
@@ -111,7 +110,7 @@ namespace ZenteTec
                 // The exception message is matched on a Chinese fragment, so the DNS dialog
                 // appears only when the system messages are in Chinese. Every failure returns null
                 // either way.
-                if (ex.Message.ToString().Contains("无法解析"))
+                if (ex.Message.Contains("无法解析"))
                 {
                     Interaction.MsgBox("无法解析地址！请检查网络设置！", MsgBoxStyle.Information, "DNS解析错误");
 
@@ -148,16 +147,15 @@ namespace ZenteTec
 
 
                 System.Net.HttpWebResponse myResponse = (System.Net.HttpWebResponse)myRequest.GetResponse();
-                StreamReader StreamReader;
-                System.IO.Stream ReturnStream = myResponse.GetResponseStream();
+                StreamReader reader;
 
 
                 // Encoding.Default is the machine's ANSI code page, so the result depends on the
-                // Windows locale, unlike PostDate and GetJson.
-                StreamReader = new StreamReader(ReturnStream, System.Text.Encoding.Default);
+                // Windows locale, unlike PostData and GetJson.
+                reader = new StreamReader(myResponse.GetResponseStream(), System.Text.Encoding.Default);
 
-                strResult = StreamReader.ReadToEnd();
-                StreamReader.Close();
+                strResult = reader.ReadToEnd();
+                reader.Close();
                 myResponse.Close();
 
 
@@ -167,7 +165,7 @@ namespace ZenteTec
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToString().Contains("无法解析"))
+                if (ex.Message.Contains("无法解析"))
                 {
                     Interaction.MsgBox("无法解析地址！请检查网络设置！", MsgBoxStyle.Information, "DNS解析错误");
 
@@ -194,34 +192,33 @@ namespace ZenteTec
         {
             // Unlike GetCookie and GethtmlCode, network errors here are not caught and reach the
             // caller.
-            HttpWebRequest fuckHTTP = (HttpWebRequest)WebRequest.Create(uri);
-            StreamReader streamFuckReader;
-            string fuckres;
+            HttpWebRequest myRequest = (HttpWebRequest)WebRequest.Create(uri);
+            StreamReader reader;
+            string strResult;
             Chat c;
 
 
 
-            fuckHTTP.KeepAlive = true;
-            fuckHTTP.CookieContainer = new CookieContainer();
+            myRequest.KeepAlive = true;
+            myRequest.CookieContainer = new CookieContainer();
           // The given cookie is sent only as the JSESSIONID value for this host. The container is
           // new on every call, so no other cookies are carried between requests.
-          fuckHTTP.CookieContainer.SetCookies(new Uri("http://www.zentetec.com/"), "JSESSIONID" + "=" + cookie);
-            fuckHTTP.UserAgent = "Mozilla/5.0 (compatible; MSIE 9.0; Windows NT 6.1; WOW64; Trident/5.0)";
-            fuckHTTP.Accept = "application/json, text/javascript, */*; q=0.01";
-            fuckHTTP.Headers.Set("Accept-Charset", "utf-8;q=0.7,*;q=0.3");
-            fuckHTTP.Headers.Set("Accept-Encoding", "gzip,deflate,sdch");
-            fuckHTTP.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
-            fuckHTTP.Headers.Set("Accept-Language", "zh-CN,zh;q=0.8");
-            fuckHTTP.ContentType = "application/json; charset=utf-8";
-            fuckHTTP.Referer = "http://www.zentetec.com/talk.htm";
-            fuckHTTP.Headers.Set("X-Requested-With", "XMLHttpRequest");
-            fuckHTTP.ProtocolVersion = new Version("1.1");
+          myRequest.CookieContainer.SetCookies(new Uri("http://www.zentetec.com/"), "JSESSIONID" + "=" + cookie);
+            myRequest.UserAgent = "Mozilla/5.0 (compatible; MSIE 9.0; Windows NT 6.1; WOW64; Trident/5.0)";
+            myRequest.Accept = "application/json, text/javascript, */*; q=0.01";
+            myRequest.Headers.Set("Accept-Charset", "utf-8;q=0.7,*;q=0.3");
+            myRequest.Headers.Set("Accept-Encoding", "gzip,deflate,sdch");
+            myRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+            myRequest.Headers.Set("Accept-Language", "zh-CN,zh;q=0.8");
+            myRequest.ContentType = "application/json; charset=utf-8";
+            myRequest.Referer = "http://www.zentetec.com/talk.htm";
+            myRequest.Headers.Set("X-Requested-With", "XMLHttpRequest");
+            myRequest.ProtocolVersion = new Version("1.1");
 
-            var H = fuckHTTP.GetResponse().GetResponseStream();
-            streamFuckReader = new StreamReader(H, Encoding.UTF8);
-            fuckres = streamFuckReader.ReadToEnd();
-          c = GetChat(fuckres);
-           streamFuckReader.Close();
+            reader = new StreamReader(myRequest.GetResponse().GetResponseStream(), Encoding.UTF8);
+            strResult = reader.ReadToEnd();
+          c = GetChat(strResult);
+           reader.Close();
 
 
 
@@ -284,7 +281,7 @@ namespace ZenteTec
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        public static string GetVaildName(string path)
+        public static string GetValidName(string path)
         {
             // Null and empty input both return null, never an empty string.
             if (string.IsNullOrEmpty(path))
