@@ -336,12 +336,12 @@ namespace Zentetec
                 // The code is stored under "languageValue" and the display name under
                 // "languageName"; SetLanguageText and the constructor both key on "languageValue",
                 // so these names must stay the same across pages.
-                IsolatedStorageSettings.ApplicationSettings["languageValue"] = ((string)(languageSelected)).ToString();
+                IsolatedStorageSettings.ApplicationSettings["languageValue"] = languageSelected.ToString();
                 // Save is called after each key, so a failure between the two writes can leave the
                 // code saved without its matching name.
                 IsolatedStorageSettings.ApplicationSettings.Save();
 
-                IsolatedStorageSettings.ApplicationSettings["languageName"] = ((string)(languageNameSelected)).ToString();
+                IsolatedStorageSettings.ApplicationSettings["languageName"] = languageNameSelected.ToString();
                 IsolatedStorageSettings.ApplicationSettings.Save();
 
                 var selectedContainer = lp.ItemContainerGenerator.ContainerFromItem(selectedItem) as ListPickerItem;

@@ -159,12 +159,12 @@ namespace Zentetec
                 string languageName = language.LanguageName;
                 // The code and the name are stored under separate keys, each followed by Save, so
                 // both persist even if the app is closed right after a pick.
-                IsolatedStorageSettings.ApplicationSettings["languageValue"] = ((object)languageValue).ToString();
+                IsolatedStorageSettings.ApplicationSettings["languageValue"] = languageValue.ToString();
 
                 IsolatedStorageSettings.ApplicationSettings.Save();
 
 
-                IsolatedStorageSettings.ApplicationSettings["languageName"] = ((object)languageName).ToString();
+                IsolatedStorageSettings.ApplicationSettings["languageName"] = languageName.ToString();
 
                 IsolatedStorageSettings.ApplicationSettings.Save();
 
@@ -185,7 +185,7 @@ namespace Zentetec
 
             // The settings indexer throws KeyNotFoundException if "languageValue" has never been
             // saved, e.g. a first visit before any pick.
-            string item_settings_language = ((object)IsolatedStorageSettings.ApplicationSettings["languageValue"]).ToString();
+            string item_settings_language = IsolatedStorageSettings.ApplicationSettings["languageValue"].ToString();
 
 
             // Maps a stored code back to a display name. For "ch" and "zh" the names here differ
