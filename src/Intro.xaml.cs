@@ -18,10 +18,10 @@ namespace Zentetec
         public Intro()
         {
             InitializeComponent();
-            BackKeyPress += new EventHandler<System.ComponentModel.CancelEventArgs>(MainPage_BackKeyPress);
+            BackKeyPress += new EventHandler<System.ComponentModel.CancelEventArgs>(Intro_BackKeyPress);
         }
 
-        public void MainPage_BackKeyPress(Object o, System.ComponentModel.CancelEventArgs e)
+        public void Intro_BackKeyPress(Object o, System.ComponentModel.CancelEventArgs e)
         {
             // Cancel first so the page stays put while the quit prompt is up; the default back
             // action only runs through Exit when the user confirms.
@@ -68,8 +68,8 @@ namespace Zentetec
             else
             {
                 NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
-                MainPage newint = new MainPage();
-                newint.setChatToBottom(); 
+                MainPage mainPage = new MainPage();
+                mainPage.setChatToBottom(); 
             }
        
         }

@@ -302,7 +302,7 @@ namespace Zentetec
             return message;
         }
 
-        private void ScrollConvesationToEnd()
+        private void ScrollConversationToEnd()
         {
         }     
         /// <summary>
@@ -335,11 +335,11 @@ namespace Zentetec
             var url = api.ApiUrl(languageString, message);
             var uri = string.Format("http://api.aicr.zentetec.com/request.p?key=YOUR_API_KEY&lc={0}&ft={1}&text={2}", languageString, "0.0", Uri.EscapeDataString(message));
        
-                WebClient smsimiHttp = new WebClient();
+                WebClient client = new WebClient();
             // The reply arrives later in DownloadedJson, on the UI thread. Exceptions from the
             // request itself come back in e.Error, not to the try block in Send_Click.
-            smsimiHttp.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadedJson);
-            smsimiHttp.DownloadStringAsync(new Uri(uri), message);
+            client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(DownloadedJson);
+            client.DownloadStringAsync(new Uri(uri), message);
         }
 
         /// <summary>

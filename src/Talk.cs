@@ -312,11 +312,10 @@ namespace Zentetec
             // error box and hides the progress bar.
             if (!e.Cancelled && e.Error == null)
             {
-                string result = e.Result as string;
+                string result = e.Result;
                 zentetec = Newtonsoft.Json.JsonConvert.DeserializeObject<ZentetecData>(result);
                 int BubbleLength;
                 int HumanTextBubbleLength;
-                int testNum;
                 // The numeric code is compared as a string. Codes not listed fall to default and
                 // add no bubbles.
                 switch (zentetec.result.ToString())
@@ -374,16 +373,16 @@ namespace Zentetec
                     case "404":
                         string NoResponseText = "i have no response.";
                         BubbleLength = NoResponseText.Length;
-                        testNum = (e.UserState as string).Length;
+                        HumanTextBubbleLength = (e.UserState as string).Length;
                         BubbleLength = BubbleLength * 11;
-                        testNum = testNum * 11;
+                        HumanTextBubbleLength = HumanTextBubbleLength * 11;
                         if (BubbleLength > 270)
                         {
                             BubbleLength = 270;
                         }
-                        if (testNum > 270)
+                        if (HumanTextBubbleLength > 270)
                         {
-                            testNum = 270;
+                            HumanTextBubbleLength = 270;
                         }
                         dataNeededList.Add(new DataNeeded
                         {
@@ -393,7 +392,7 @@ namespace Zentetec
                             huCharVisibility = "Visible",
                             simCharVisibility = "Collapsed",
                             huChar = randomizedUser,
-                            huTextWidth = testNum.ToString()
+                            huTextWidth = HumanTextBubbleLength.ToString()
                         });
                         dataNeededList.Add(new DataNeeded
                         {
@@ -458,16 +457,16 @@ namespace Zentetec
             else{
                 string NetErrorText = "you have no internet connection";
                 int BubbleLength = NetErrorText.Length;
-                int testNum = ZentetecTextBox.Text.Length;
+                int HumanTextBubbleLength = ZentetecTextBox.Text.Length;
                 BubbleLength = BubbleLength * 11;
-                testNum = testNum * 11;
+                HumanTextBubbleLength = HumanTextBubbleLength * 11;
                 if (BubbleLength > 270)
                 {
                     BubbleLength = 270;
                 }
-                if (testNum > 270)
+                if (HumanTextBubbleLength > 270)
                 {
-                    testNum = 270;
+                    HumanTextBubbleLength = 270;
                 }
                 dataNeededList.Add(new DataNeeded
                 {
@@ -477,7 +476,7 @@ namespace Zentetec
                     huCharVisibility = "Visible",
                     simCharVisibility = "Collapsed",
                     huChar = randomizedUser,
-                    huTextWidth = testNum.ToString()
+                    huTextWidth = HumanTextBubbleLength.ToString()
                 });
                 dataNeededList.Add(new DataNeeded
                 {
